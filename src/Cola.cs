@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Brarano.UI;
 
 public class Cola : BaseProp
 {

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Brarano.UI;
 
 /// <summary>
 /// Door prop for each level's exit. Each Action variant ends the level in success or failure

@@ -1,7 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Brarano.UI;
-using Brarano.VideoAnd;
 
 /// <summary>
 /// Magnifier prop. In the tutorial scene it also locks the navigation buttons until the matching

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Brarano.UI;
 
 /// <summary>
 /// Swaps the background music when the player navigates left or right. The sound types are set in

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Brarano.UI;
-using Brarano.VideoAnd;
 
 public class QiQiu : BaseProp
 {

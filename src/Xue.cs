@@ -1,4 +1,3 @@
-using Brarano.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Brarano.UI;
 
 /// <summary>
 /// Clock prop. A 16-second rotation acts as the level timer.
