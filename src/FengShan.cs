@@ -37,8 +37,7 @@ public class FengShan : BaseProp
     }
     public void Onleft()
     {
-        // Unlike OnRight this does not check SoundManager.Instance for null first.
-        if (SoundManager.Instance.bgm2.isPlaying)
+        if (SoundManager.Instance != null && SoundManager.Instance.bgm2.isPlaying)
         {
             SoundManager.Instance.bgm2.Pause();
         }
