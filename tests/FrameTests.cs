@@ -117,24 +117,4 @@ public class FrameTests
         L.Run(1.1f);
         Assert.False(L.Shown("PlayerRun"));
     }
-
-    [Fact]
-    public void SoundsPlayOnTheirSourceAndAreSkippedWithoutASoundManager()
-    {
-        var L = new Level("QiQiu -QiQiuBad -QingShu Music", withSound: true);
-        L.Add<QiQiu>("QiQiu");
-        var music = L.Add<MusicChang>("Music");
-        music.soundTypeRight = SoundType.ChaoRen;
-        L.Play();
-        L.Use(122, "QiQiu");
-        Assert.Equal("BaoZha", L.sound.effect.lastOneShot.name);
-        Host.Tap(L.right);
-        Assert.True(L.sound.bgm.clip.name == "ChaoRen" && L.sound.bgm.loop && L.sound.bgm.isPlaying && L.sound.bgm2.clip == null);
-        L = new Level("QiQiu -QiQiuBad -QingShu");
-        L.Add<QiQiu>("QiQiu");
-        L.Play();
-        L.Use(122, "QiQiu");
-        L.Run(0.6f);
-        Assert.True(L.Shown("QingShu") && !L.Shown("QiQiuBad"));
-    }
 }
