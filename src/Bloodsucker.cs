@@ -60,10 +60,9 @@ public class Bloodsucker : BaseProp
                     {
                         GetObj("BloodsuckerRun").transform.DOLocalMove(GetObj("BloodsuckerRunEnd4").transform.localPosition, 0.5f).SetEase(Ease.Linear).OnComplete(delegate () 
                         {
-                            // The close and reopen both target BloodsuckerRunEnd4, so its active
-                            // state is the same afterwards; the object also serves as the moving
-                            // sprite for the last leg.
-                            CloseObj("BloodsuckerRunEnd4");
+                            // The running sprite is swapped for BloodsuckerRunEnd4, which serves as
+                            // the moving sprite for the last leg.
+                            CloseObj("BloodsuckerRun");
                             OpenObj("BloodsuckerRunEnd4");
                             GetObj("BloodsuckerRunEnd4").transform.DOLocalMove(GetObj("BloodsuckerEnd5").transform.localPosition, 2).SetEase(Ease.Linear).OnComplete(delegate ()
                             {

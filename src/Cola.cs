@@ -36,9 +36,9 @@ public class Cola : BaseProp
         }
         else
         {
-            // In this fail branch input is unlocked again straight away, so taps during the
-            // 3-second cola animation still reach other props until GameOver.
-            UIGameManager.Instance.isGameStart = true;
+            // In this fail branch input stays locked through the 3-second cola animation until
+            // GameOver.
+            UIGameManager.Instance.isGameStart = false;
             CloseObj("Player");
             OpenObj("PlayerRun2");
             GetObj("Cola1").GetComponent<Animator>().enabled = true;

@@ -320,7 +320,7 @@ public class Door : BaseProp
                     StartCoroutine(Delety(0.5f, () => {
                         GetComponent<UnityEngine.UI.Image>().enabled = true;
                         CloseObj("DoorOpen");
-                        OpenObj("ShenYe");
+                        OpenObj("Black2");
                         StartCoroutine(Delety(0.5f, () => {
                             CloseObj("Black2");
                             CloseObj("ShenYe");

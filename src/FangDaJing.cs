@@ -22,6 +22,12 @@ public class FangDaJing : BaseProp
         }
     }
 
+    void OnDestroy()
+    {
+        UIGameManager.Instance.rightBtn.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(OnRight);
+        UIGameManager.Instance.leftBtn.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(OnLeft);
+    }
+
 
     public override void PlayAction()
     {

@@ -12,6 +12,11 @@ public class FengShan : BaseProp
         UIGameManager.Instance.rightBtn.GetComponent<Button>().onClick.AddListener(OnRight);
         UIGameManager.Instance.leftBtn.GetComponent<Button>().onClick.AddListener(Onleft);
     }
+    void OnDestroy()
+    {
+        UIGameManager.Instance.rightBtn.GetComponent<Button>().onClick.RemoveListener(OnRight);
+        UIGameManager.Instance.leftBtn.GetComponent<Button>().onClick.RemoveListener(Onleft);
+    }
     public void Action()
     {
         // Ignored while input is locked; after two seconds of blowing the boss switches to the

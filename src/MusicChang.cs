@@ -15,6 +15,12 @@ public class MusicChang : MonoBehaviour
         UIGameManager.Instance.leftBtn.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(OnLeft);
     }
 
+    private void OnDestroy()
+    {
+        UIGameManager.Instance.rightBtn.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(OnRight);
+        UIGameManager.Instance.leftBtn.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(OnLeft);
+    }
+
     void OnLeft()
     {
         // With no SoundManager, navigation still works, just without a music change.

@@ -6,14 +6,19 @@ using UniRx;
 public class ShowBlack : BaseProp {
 
     /// <summary>
-    /// Listeners are added on every Start and never removed, so each instance adds one more handler
-    /// to the shared buttons.
+    /// Listeners are added on Start and removed when this prop is destroyed, as the buttons are
+    /// shared with the levels that follow.
     /// </summary>
     protected override void Start()
     {
         base.Start();
         Singleton<UIGameManager>.Instance.rightBtn.GetComponent<Button>().onClick.AddListener(OnRightBtn);
         Singleton<UIGameManager>.Instance.leftBtn.GetComponent<Button>().onClick.AddListener(OnLeftBtn);
+    }
+    void OnDestroy()
+    {
+        Singleton<UIGameManager>.Instance.rightBtn.GetComponent<Button>().onClick.RemoveListener(OnRightBtn);
+        Singleton<UIGameManager>.Instance.leftBtn.GetComponent<Button>().onClick.RemoveListener(OnLeftBtn);
     }
     public void OnRightBtn() {
         if (GetObj("ChuanLian").activeSelf) {

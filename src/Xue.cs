@@ -13,6 +13,11 @@ public class Xue : BaseProp
         UIGameManager.Instance.rightBtn.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(OnLeft);
     }
 
+    void OnDestroy()
+    {
+        UIGameManager.Instance.rightBtn.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(OnLeft);
+    }
+
     void OnLeft()
     {
         // Each right press while "ChuanLianOn" is active advances the stages 0 to 2. The third

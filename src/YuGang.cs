@@ -128,6 +128,11 @@ public class YuGang : BaseProp
                     }));
                 });
             }
+            else
+            {
+                // With water but neither both items nor Wang or ShouTao, the tap changes nothing.
+                UIGameManager.Instance.isGameStart = true;
+            }
         }
 
             else

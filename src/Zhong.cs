@@ -16,7 +16,7 @@ public class Zhong : BaseProp
 
     void Move()
     {        
-        GetObj("S").transform.DORotate(new Vector3(0, 0, -360), 16, RotateMode.Fast).OnComplete(() =>
+        GetObj("S").transform.DORotate(new Vector3(0, 0, -360), 16, RotateMode.FastBeyond360).OnComplete(() =>
         {
             // The fail only fires if the level is still live, so an ending that came earlier is
             // never overwritten.

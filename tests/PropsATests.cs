@@ -26,7 +26,7 @@ public class PropsATests
     {
         var L = Blood("-XiaoChouGirl Boss -XiaoChouGirlDuan -ShiZijia2", true, 9.5f);
         L.WinPose();
-        Assert.True(L.Shown("BossDie1") && L.Shown("BloodsuckerEnd5") && !L.Shown("Boss"));
+        Assert.True(L.Shown("BossDie1") && L.Shown("BloodsuckerEnd5") && !L.Shown("Boss") && !L.Shown("BloodsuckerRun"));
     }
 
     [Fact]
@@ -72,7 +72,7 @@ public class PropsATests
         L.Run(3.2f);
         Assert.True(L.Shown("ColaPao") && L.Shown("YanJingBoy") && !L.Shown("Cola") && L.ui.isGameStart);
         L = Go<Cola>("Player -PlayerRun2 -PlayerYa Cola Cola1 -YanJingBoyTake", c => c.Action);
-        Assert.True(L.Tap("Cola") && L.Shown("PlayerRun2") && L["Cola1"].GetComponent<Animator>().enabled);
+        Assert.True(L.Tap("Cola") && L.Shown("PlayerRun2") && L["Cola1"].GetComponent<Animator>().enabled && !L.ui.isGameStart);
         L.Run(2.9f);
         Assert.False(L.over.activeSelf);
         L.Run(0.2f);
@@ -106,6 +106,32 @@ public class PropsATests
         Assert.True(L.Shown("BossBiTi") && !L.Shown("Boss"));
         Assert.True(Host.Tap(L.right) && b.isPlaying && b.clip.name == "Feng" && b.loop);
         Assert.True(Host.Tap(L.left) && !b.isPlaying);
+    }
+
+    /// <summary>
+    /// The level with the prop is left and the next one, with these objects and no such prop, comes
+    /// in on the same arrows, which are pressed right, left, right, left, right.
+    /// </summary>
+    static Level Gone<T>(string names, string next, int level = 1) where T : Component, new()
+    {
+        var L = new Level(names, level, true);
+        L.Add<T>(typeof(T).Name);
+        L.Play().ui.OnBackBtn();
+        L.ui.scene = Level.Obj("Next", L.canvas);
+        foreach (string n in next.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) Level.Obj(n.TrimStart('-'), L.ui.scene).SetActive(n[0] != '-');
+        L.left.GetComponent<UnityEngine.UI.Button>().interactable = L.right.GetComponent<UnityEngine.UI.Button>().interactable = true;
+        foreach (var arrow in new[] { L.right, L.left, L.right, L.left, L.right }) Assert.True(Host.Tap(arrow));
+        return L;
+    }
+
+    [Fact]
+    public void ArrowsReachNoPropOfALevelThatIsGone()
+    {
+        Assert.False(System.Array.Find(Gone<ShowBlack>("ChuanLian -Black ShowBlack", "ChuanLian -Black").ui.scene.GetComponentsInChildren<Transform>(true), t => t.name == "Black").gameObject.activeSelf);
+        Assert.False(Gone<FengShan>(Fan, "FengShanOn").sound.bgm2.isPlaying);
+        Assert.Null(Gone<MusicChang>("MusicChang", "").sound.bgm.clip);
+        Gone<Xue>("ChuanLianOn Xue", "ChuanLianOn");
+        Gone<FangDaJing>("FangDaJing", "", 25);
     }
 
     [Fact]

@@ -233,6 +233,8 @@ public class PropsBTests
         var (L, _) = Go<YuGang>(Y, "", u => u.Action);
         Assert.True(L.Tap("YuGang") && V(L, "lock PlayerLao") && V(L, "Dian -PlayerLao", 1.1f));
         L.Lost("男主捞被电");
+        (L, _) = Go<YuGang>(Y, "iPadWater", u => u.Action);
+        Assert.True(L.Tap("YuGang") && V(L, "-lock Boss -BossRun -PlayerLao -over", 1.1f));
         foreach (var (o, end) in new[] { ("Wang", "渔网捞"), ("ShouTao", "手套捞") })
         {
             (L, _) = Go<YuGang>(Y, "iPadWater " + o, u => u.Action);
@@ -247,7 +249,9 @@ public class PropsBTests
     {
         var (L, z) = Go<Zhong>("Player Zhong S XueEffect");
         var p = z.par = L["XueEffect"].AddComponent<ParticleSystem>();
-        L.Run(12.9f);
+        L.Run(8);
+        Assert.InRange(L["S"].transform.rotation.eulerAngles.z, -280, -260);
+        L.Run(4.9f);
         Assert.Equal(1, p.main.startSize);
         L.Run(0.2f);
         Assert.Equal(0.2f, p.main.startSize);

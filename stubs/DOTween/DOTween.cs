@@ -12,7 +12,7 @@ namespace DG.Tweening
 {
     public enum Ease { OutQuad, Linear }
 
-    public enum RotateMode { Fast }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public enum PathType { CatmullRom }
 
@@ -102,8 +102,20 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform transform, Vector3 endValue, float duration) =>
             To(transform, duration, () => transform.localScale, v => transform.localScale = v, endValue);
 
+        /// <summary>Fast turns each angle the shortest way round, never beyond 360; FastBeyond360 turns all the way to the end angles.</summary>
         public static Tweener DORotate(this Transform transform, Vector3 endValue, float duration, RotateMode mode) =>
-            To(transform, duration, () => transform.rotation.eulerAngles, v => transform.rotation = Quaternion.Euler(v.x, v.y, v.z), endValue);
+            new Tweener(transform, duration, () =>
+            {
+                Vector3 start = transform.rotation.eulerAngles, turn = endValue - start;
+                if (mode == RotateMode.Fast) turn = new Vector3(Shortest(turn.x), Shortest(turn.y), Shortest(turn.z));
+                return t =>
+                {
+                    Vector3 v = start + turn * t;
+                    transform.rotation = Quaternion.Euler(v.x, v.y, v.z);
+                };
+            });
+
+        static float Shortest(float angle) => angle - 360 * (float)Math.Round(angle / 360);
 
         public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration) =>
             To(target, duration, () => target.sizeDelta, v => target.sizeDelta = v, endValue);

@@ -34,6 +34,8 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => listeners.Add(call);
 
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+
         public void Invoke()
         {
             foreach (UnityAction listener in listeners.ToList()) listener();
