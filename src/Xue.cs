@@ -9,16 +9,15 @@ public class Xue : BaseProp
     protected override void Start()
     {
         base.Start();
-        // This listens to the right button even though the handler is named OnLeft.
-        UIGameManager.Instance.rightBtn.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(OnLeft);
+        UIGameManager.Instance.rightBtn.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(OnRight);
     }
 
     void OnDestroy()
     {
-        UIGameManager.Instance.rightBtn.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(OnLeft);
+        UIGameManager.Instance.rightBtn.GetComponent<UnityEngine.UI.Button>().onClick.RemoveListener(OnRight);
     }
 
-    void OnLeft()
+    void OnRight()
     {
         // Each right press while "ChuanLianOn" is active advances the stages 0 to 2. The third
         // press shows the win pose, and later presses change nothing.
