@@ -79,7 +79,7 @@ public class FrameTests
         Assert.True(L.scene.transform.localPosition.x == 0 && L.right.activeSelf && !L.left.activeSelf);
     }
 
-    /// <summary>Also YinShuiJi's job, and HidePlayer.</summary>
+    /// <summary>Also YinShuiJi's tap, and HidePlayer.</summary>
     [Fact]
     public void LosingPlaysTheOverSceneThenLeavesTheLevelForTheMenu()
     {

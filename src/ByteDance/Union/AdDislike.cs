@@ -18,8 +18,7 @@ namespace ByteDance.Union
         /// object.
         /// </summary>
         public void SetDislikeInteractionCallback(IDislikeInteractionListener listener) {
-            var callback = new DislikeInteractionCallback(listener);
-            ad.Call("setDislikeInteractionCallback", callback);
+            ad.Call("setDislikeInteractionCallback", new DislikeInteractionCallback(listener));
         }
     }
 }
